@@ -16,5 +16,19 @@ namespace Models
         public string Vendor { get; set; }
         public string In50YearsReadable { get; set; }
         public string Recommendation { get; set; }
+
+        public ArchiveFileType()
+        {
+        }
+
+        /// <summary>
+        /// A type seen for the first time: one file of the given size.
+        /// </summary>
+        public ArchiveFileType(string extension, long fileSize)
+        {
+            Extension = extension;
+            Count = 1;
+            TotalFilesize = fileSize;
+        }
     }
 }

@@ -20,21 +20,22 @@ namespace DomainLogic
         private ProgressProducer _producer;
         public ConcurrentQueue<Progress> Progress => _producer.Progress;
         private Dictionary<string, ArchiveFileType> _typeDictionary;
+        private readonly object _lock = new object();
 
         private DirectoryManager _directoryManager;
 
         public AnalyzeArchive()
         {
             _producer = new ProgressProducer();
-            _typeDictionary = new Dictionary<string, ArchiveFileType>();
         }
 
         internal void Start(Settings settings)
         {
-            // A new DirectoryManager per run, so a cancel flag set during an earlier run does not
-            // carry over.
+            // A new DirectoryManager and type dictionary per run, so neither a cancel flag nor the
+            // totals of an earlier run carry over.
             _settings = settings;
             _directoryManager = new DirectoryManager();
+            _typeDictionary = new Dictionary<string, ArchiveFileType>();
 
             try
             {
@@ -103,7 +104,11 @@ namespace DomainLogic
             // without an extension share the empty-string key.
             var entry = new Progress(file.FullName, file.Extension.ToLower(), file.Length);
             SendFilenameToFrontend(entry);
-            AnalyseFiletype(entry);
+            // The walk calls this for several files at once, so the dictionary is locked.
+            lock (_lock)
+            {
+                AnalyseFiletype(entry);
+            }
 
         }
 

@@ -23,6 +23,10 @@ namespace DomainLogic
         private List<string> _correctFiles;
         private List<string> _defectFiles;
         private DirectoryManager _directoryManager;
+        /// <summary>
+        /// The walk checks several files at once; counters and lists change only under this lock.
+        /// </summary>
+        private readonly object _lock = new object();
 
         public CheckMedium()
         {
@@ -83,7 +87,10 @@ namespace DomainLogic
 
         private void ProcessOneFile(FileInfo file)
         {
-            SendFileNameToFrontend(file.FullName);
+            lock (_lock)
+            {
+                SendFileNameToFrontend(file.FullName);
+            }
 
             // Lesen der Datei und Ergebnis-Meldung
             string s = "";
@@ -92,26 +99,38 @@ namespace DomainLogic
                 ReadCompleteFile(file);
 
                 s = file.FullName + ": OK\n";
-                _currentState.ValidFiles++;
-                _correctFiles.Add(s);
+                lock (_lock)
+                {
+                    _currentState.ValidFiles++;
+                    _correctFiles.Add(s);
+                }
             }
             catch (UnauthorizedAccessException)
             {
                 s = file.FullName + ": auf die Datei kann nicht zugegriffen werden.\n";
-                _currentState.DefectFiles++;
-                _defectFiles.Add(s);
+                lock (_lock)
+                {
+                    _currentState.DefectFiles++;
+                    _defectFiles.Add(s);
+                }
             }
             catch (Exception e)
             {
                 s = file.FullName + ": Lesefehler (" + e.ToString() + ")\n";
-                _currentState.DefectFiles++;
-                _defectFiles.Add(s);
+                lock (_lock)
+                {
+                    _currentState.DefectFiles++;
+                    _defectFiles.Add(s);
+                }
             }
             finally
             {
                 // Runs for failed files too, so ProcessedBytes reaches TotalBytes even when some
                 // reads throw.
-                _currentState.ProcessedBytes += file.Length;
+                lock (_lock)
+                {
+                    _currentState.ProcessedBytes += file.Length;
+                }
             }
 
 

@@ -9,7 +9,8 @@ namespace DomainLogic
 {
     /// <summary>
     /// Writes and reads checksum lists in a hidden LTA subfolder of the medium. DirectoryManager
-    /// skips this folder when it scans.
+    /// walks this folder like any other, so backups carry it onto the medium; the jobs that must
+    /// not read it leave it out themselves.
     /// </summary>
     public class ChecksumFileManager
     {
@@ -76,7 +77,7 @@ namespace DomainLogic
 
         /// <summary>
         /// Returns an empty string when there is no LTA folder or no checksum file. Ordering by
-        /// write time means the oldest file is picked, not the newest.
+        /// write time picks the newest file.
         /// </summary>
         public static string FindChecksumFileOnMedium(string baseFolder)
         {
@@ -84,7 +85,7 @@ namespace DomainLogic
             if (!Directory.Exists(path)) return "";
 
             var dir = new DirectoryInfo(path);
-            var checksumFiles = dir.GetFiles("*.ltachecksums", SearchOption.TopDirectoryOnly).OrderBy(f => f.LastWriteTime);
+            var checksumFiles = dir.GetFiles("*.ltachecksums", SearchOption.TopDirectoryOnly).OrderByDescending(f => f.LastWriteTime);
             return checksumFiles.FirstOrDefault()?.FullName ?? "";
         }
 

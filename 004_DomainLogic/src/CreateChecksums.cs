@@ -32,6 +32,10 @@ namespace DomainLogic
 
         private ChecksumGenerator _checksumGenerator;
         private string _currentBaseFolder;
+        /// <summary>
+        /// The walk hashes several files at once; counters and lists change only under this lock.
+        /// </summary>
+        private readonly object _lock = new object();
 
         
 
@@ -63,8 +67,6 @@ namespace DomainLogic
 
         private void CreateChecksumsForAllFiles()
         {
-            // This checks ArchiveLocationHasBeenSet, but the loops below walk LocationPairs rather
-            // than ArchiveLocation.
             if (!_settings.ArchiveLocationHasBeenSet())
             {
                 throw new Exception("Medien-Speicherort existiert nicht!");
@@ -77,11 +79,13 @@ namespace DomainLogic
 
             _scanCorrectFiles = new List<string>();
             _scanDefectFiles = new List<string>();
-            _checksums = new List<string>();
-            _processedLocationPairs = _settings.LocationPairs;
+            // With one archive folder, ArchiveLocation is walked, as AnalyzeArchive and the
+            // controller's SaveToMedium do.
+            _processedLocationPairs = _settings.MultipleArchiveLocations ? _settings.LocationPairs
+                : new List<Settings.LocationPair> { new Settings.LocationPair(_settings.ArchiveLocation, _settings.ExternalMediumLocation) };
 
             SendScanningStartedToFrontend();
-            foreach (var locationpair in _settings.LocationPairs)
+            foreach (var locationpair in _processedLocationPairs)
             {
                 (int localFiles, long localBytes) = _directoryManager.CountFilesAndSizes(locationpair.Src);
                 _currentState.TotalFiles += localFiles;
@@ -92,19 +96,20 @@ namespace DomainLogic
             _checksumGenerator = new ChecksumGenerator();
 
             // Create checksums for all locationpairs
-            foreach (var locationpair in _settings.LocationPairs)
+            foreach (var locationpair in _processedLocationPairs)
             {
                 _currentBaseFolder = locationpair.Src;
 
-                // _checksums is never cleared between pairs, so each later folder's checksums file
-                // also holds the entries of the folders before it.
+                // One list per folder: each checksums file holds only its own folder's files.
+                _checksums = new List<string>();
                 _directoryManager.ProcessAllDirectories(_currentBaseFolder, ProcessOneFile);
 
                 if (_directoryManager.WeShouldCancelTheCheck)
                 {
-                    // After a cancel no checksums file is written. The loop still goes on to the
-                    // next pair, but the flag is not reset.
+                    // After a cancel no checksums file and no log are written, and the run ends
+                    // with the abort message alone.
                     _producer.SendScanAbortedToFrontend();
+                    return;
                 }
                 else
                 {
@@ -121,7 +126,10 @@ namespace DomainLogic
         {
             Stopwatch watch = Stopwatch.StartNew();
 
-            SendFileNameToFrontend(file.FullName);
+            lock (_lock)
+            {
+                SendFileNameToFrontend(file.FullName);
+            }
 
             // Verzeichnis LTA nicht durchsuchen
 
@@ -139,28 +147,40 @@ namespace DomainLogic
             {
                 string checksumString = GenerateChecksumWithRetryPattern(file.FullName);
 
-                // Each entry is stored as "relative path:::hash" and keyed by the relative path,
-                // so the medium can be compared wherever it is mounted.
-                _checksums.Add(relativePath + ":::" + checksumString);
                 s = file.FullName + ": " + checksumString + "\n";
-                _scanCorrectFiles.Add(s);
-                _currentState.ValidFiles++;
+                lock (_lock)
+                {
+                    // Each entry is stored as "relative path:::hash" and keyed by the relative
+                    // path, so the medium can be compared wherever it is mounted.
+                    _checksums.Add(relativePath + ":::" + checksumString);
+                    _scanCorrectFiles.Add(s);
+                    _currentState.ValidFiles++;
+                }
             }
             catch (UnauthorizedAccessException)
             {
                 s = file.FullName + ": auf die Datei kann nicht zugegriffen werden.\n";
-                _currentState.DefectFiles++;
-                _scanDefectFiles.Add(s);
+                lock (_lock)
+                {
+                    _currentState.DefectFiles++;
+                    _scanDefectFiles.Add(s);
+                }
             }
             catch (Exception e)
             {
                 s = file.FullName + ": Lesefehler (" + e.ToString() + ")\n";
-                _currentState.DefectFiles++;
-                _scanDefectFiles.Add(s);
+                lock (_lock)
+                {
+                    _currentState.DefectFiles++;
+                    _scanDefectFiles.Add(s);
+                }
             }
             finally
             {
-                _currentState.ProcessedBytes += file.Length;
+                lock (_lock)
+                {
+                    _currentState.ProcessedBytes += file.Length;
+                }
             }
 
 

@@ -8,9 +8,9 @@ using System.Threading.Tasks;
 namespace DomainLogic
 {
     /// <summary>
-    /// Walks a folder tree, calling a callback for each file. It skips the recycle bin, System
-    /// Volume Information and the LTA folder, plus any folders excluded by the caller. The scan
-    /// stops once WeShouldCancelTheCheck is set.
+    /// Walks a folder tree, calling a callback for each file. It skips the recycle bin and System
+    /// Volume Information, plus any folders excluded by the caller. The scan stops once
+    /// WeShouldCancelTheCheck is set.
     /// </summary>
     public class DirectoryManager
     {
@@ -57,8 +57,7 @@ namespace DomainLogic
                 _parallelOptions.MaxDegreeOfParallelism = NumberOfFilesInParallel;
             }
             // The exclude list is rebuilt for every folder visited, so the built-in names are
-            // always relative to the current folder. This means a subfolder named LTA is skipped
-            // at any depth.
+            // always relative to the current folder.
             GenerateExcludeList(path);
             CheckFiles(path, processOneFile);
             if (WeShouldCancelTheCheck) return;
@@ -138,7 +137,6 @@ namespace DomainLogic
             _excludedFoldersInternal.Clear();
             _excludedFoldersInternal.Add(backupFolder + "$RECYCLE.BIN");
             _excludedFoldersInternal.Add(backupFolder + "System Volume Information");
-            _excludedFoldersInternal.Add(backupFolder + "LTA");
 
             foreach (var folder in _excludedFolders)
             {

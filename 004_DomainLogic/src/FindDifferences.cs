@@ -30,6 +30,10 @@ namespace DomainLogic
 
         private ChecksumGenerator _checksumGenerator;
         private string _baseFolder;
+        /// <summary>
+        /// The walk compares several files at once; counters and lists change only under this lock.
+        /// </summary>
+        private readonly object _lock = new object();
 
         public FindDifferences()
         {
@@ -132,7 +136,10 @@ namespace DomainLogic
 
         private void ProcessOneFile(FileInfo file)
         {
-            SendFileNameToFrontend(file.FullName);
+            lock (_lock)
+            {
+                SendFileNameToFrontend(file.FullName);
+            }
 
             string relativePath = _directoryManager.GetRelativePath(file.FullName, _baseFolder);
 
@@ -145,43 +152,56 @@ namespace DomainLogic
                 // 64-character hash, so it counts as inconclusive instead of changed.
                 string oldChecksumString = _oldChecksums.ContainsKey(relativePath) ? _oldChecksums[relativePath] : "";
 
-                if (oldChecksumString == "")
+                lock (_lock)
                 {
-                    s = file.FullName + ": keine gespeicherte Information über diese Datei!\n";
-                    _currentState.InconclusiveFiles++;
-                    _inconclusiveFiles.Add(s);
+                    if (oldChecksumString == "")
+                    {
+                        s = file.FullName + ": keine gespeicherte Information über diese Datei!\n";
+                        _currentState.InconclusiveFiles++;
+                        _inconclusiveFiles.Add(s);
+                    }
+                    else if (oldChecksumString == checksumString)
+                    {
+                        s = file.FullName + ": OK\n";
+                        _currentState.ValidFiles++;
+                        _correctFiles.Add(s);
+                    }
+                    else
+                    {
+                        // Changed files and read errors both raise DefectFiles, but they go to
+                        // separate lists, so the log can tell them apart.
+                        s = file.FullName + ": Datei ist auf dem Medium verändert!\n";
+                        _currentState.DefectFiles++;
+                        _changedFiles.Add(s);
+                    }
                 }
-                else if (oldChecksumString == checksumString)
-                {
-                    s = file.FullName + ": OK\n";
-                    _currentState.ValidFiles++;
-                    _correctFiles.Add(s);
-                }
-                else
-                {
-                    // Changed files and read errors both raise DefectFiles, but they go to
-                    // separate lists, so the log can tell them apart.
-                    s = file.FullName + ": Datei ist auf dem Medium verändert!\n";
-                    _currentState.DefectFiles++;
-                    _changedFiles.Add(s);
-                }
-
             }
             catch (UnauthorizedAccessException)
             {
                 s = file.FullName + ": auf die Datei kann nicht zugegriffen werden.\n";
-                _currentState.DefectFiles++;
-                _readErrorFiles.Add(s);
+                lock (_lock)
+                {
+                    _currentState.DefectFiles++;
+                    _readErrorFiles.Add(s);
+                }
             }
             catch (Exception e)
             {
                 // There is no retry here, unlike CreateChecksums, so a single failed read is
                 // logged as a read error.
                 s = file.FullName + ": Lesefehler (" + e.ToString() + ")\n";
-                _currentState.DefectFiles++;
-                // There is no ProcessedBytes update in this class, so byte progress stays at zero
-                // throughout the comparison.
-                _readErrorFiles.Add(s);
+                lock (_lock)
+                {
+                    _currentState.DefectFiles++;
+                    _readErrorFiles.Add(s);
+                }
+            }
+            finally
+            {
+                lock (_lock)
+                {
+                    _currentState.ProcessedBytes += file.Length;
+                }
             }
 
         }

@@ -1,5 +1,5 @@
 using Models;
-using Models.Settings;
+using static Models.Settings;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
