@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 
 using Priretro.ShellFunctions;
@@ -441,14 +442,61 @@ namespace LongTermArchive
             ExternalProgramManager.OpenFileInExternalEditor(filename);
         }
 
+        /// <summary>
+        /// Writes a .jpg beside the file for the types whose advice is JPG and that WPF's decoders
+        /// read; every other type gets its advice instead.
+        /// </summary>
         private void ConvertFile(object selectedItem)
         {
             string filename = (this.filesDataGrid.SelectedItem as Progress).Filename;
+            string extension = Path.GetExtension(filename).ToLower();
+            if (!new[] { ".gif", ".bmp", ".tif", ".tiff" }.Contains(extension))
+            {
+                string advice = _texts.Data.ContainsKey(extension) ? _texts.Data[extension].Recommendation : "keine";
+                MessageBoxWindow.Show(this, "Dateien vom Typ '" + extension + "' können hier nicht umgewandelt werden.\nEmpfehlung: " + advice);
+                return;
+            }
+
+            string jpgFilename = Path.ChangeExtension(filename, ".jpg");
+            try
+            {
+                var encoder = new JpegBitmapEncoder();
+                encoder.Frames.Add(BitmapDecoder.Create(new Uri(filename), BitmapCreateOptions.None, BitmapCacheOption.OnLoad).Frames[0]);
+                using (var stream = new FileStream(jpgFilename, FileMode.CreateNew))
+                {
+                    encoder.Save(stream);
+                }
+                MessageBoxWindow.Show(this, "Die Datei wurde umgewandelt in:\n" + jpgFilename);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
         }
 
         private void DeleteFile(object selectedItem)
         {
-            string filename = (this.filesDataGrid.SelectedItem as Progress).Filename;
+            Progress entry = this.filesDataGrid.SelectedItem as Progress;
+            string filename = entry.Filename;
+
+            if (MessageBox.Show("Datei löschen?", "Frage", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            {
+                return;
+            }
+            try
+            {
+                File.Delete(filename);
+                _filesItemsSource.Remove(entry);
+                // A filtered view is a copy of the list, so it is filtered anew.
+                if (this.filesDataGrid.ItemsSource != _filesItemsSource)
+                {
+                    FilterLeftGridByExtension(entry.Extension);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
         }
 
         /// <summary>
