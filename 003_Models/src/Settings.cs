@@ -52,8 +52,8 @@ namespace Models
         }
 
         /// <summary>
-        /// Takes over every property; the pair and media lists are copied, so later edits of
-        /// either object leave the other alone.
+        /// Takes over every property. The pair list is copied with new pairs; the media list is
+        /// copied but keeps its Medium objects, so a grid that shows them still edits the settings.
         /// </summary>
         public void CopyPropertiesFrom(Settings other)
         {
@@ -65,7 +65,7 @@ namespace Models
             MultipleArchiveLocations = other.MultipleArchiveLocations;
             NoInfoAtTheEndOfAnalysis = other.NoInfoAtTheEndOfAnalysis;
             LocationPairs = other.LocationPairs.Select(p => new LocationPair(p.Src, p.Dst)).ToList();
-            Media = other.Media.Select(m => new Medium(m.Name) { Notes = m.Notes, Location = m.Location }).ToList();
+            Media = other.Media.ToList();
         }
 
         public Settings Clone()
