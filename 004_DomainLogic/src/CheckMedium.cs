@@ -163,13 +163,15 @@ namespace DomainLogic
                 lock (fsLock)
                 {
                     // The loop keeps going until the running total reaches the length taken from
-                    // FileInfo. If the file shrinks, Read returns 0 and the loop does not end
-                    // unless the check is cancelled.
+                    // FileInfo. If the file shrinks, Read returns 0 and the file counts as a read
+                    // error.
                     fs.Seek(0L, SeekOrigin.Begin);
                     long r = 0L;
                     do
                     {
-                        r += fs.Read(buffer, 0, bytesToBeProcessed);
+                        int read = fs.Read(buffer, 0, bytesToBeProcessed);
+                        if (read == 0) throw new EndOfStreamException();
+                        r += read;
 
                         // Occasional progess report: at least 1 sec has passed
                         if (watch.ElapsedMilliseconds > 1000)

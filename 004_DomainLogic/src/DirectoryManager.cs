@@ -180,6 +180,8 @@ namespace DomainLogic
                 catch (UnauthorizedAccessException)
                 {
                 }
+                // The subfolder's walk rebuilt the exclude list for itself; this folder's comes back.
+                GenerateExcludeList(path);
                 if (WeShouldCancelTheCheck) return;
             }
         }

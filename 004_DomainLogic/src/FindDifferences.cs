@@ -99,6 +99,17 @@ namespace DomainLogic
                 return;
             }
 
+            // Stored entries whose file is gone from the medium count as differences too.
+            foreach (var relativePath in _oldChecksums.Keys)
+            {
+                string filename = Path.Combine(_baseFolder, relativePath);
+                if (!File.Exists(filename))
+                {
+                    _currentState.DefectFiles++;
+                    _changedFiles.Add(filename + ": Datei fehlt auf dem Medium!\n");
+                }
+            }
+
             SendSuccessfulEndToFrontend();
         }
 

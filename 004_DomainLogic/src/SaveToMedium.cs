@@ -110,8 +110,7 @@ namespace DomainLogic
             SendScanningStarted1ToFrontend();
 
             // The first pass only counts source files so the frontend has a total during scanning.
-            // SendScanningStarted2ToFrontend replaces _currentState right after this, so this
-            // count is dropped.
+            // SendScanningStarted2ToFrontend hands this count on with TotalFilesPresent.
             _currentState.TotalFiles = 0;
             foreach (var locationPair in locationPairs)
             {
@@ -287,9 +286,12 @@ namespace DomainLogic
                         {
                             CopyAttributes(src, dst);
                             correctMessage = srcPath + ": Ersetzt\n";
+                            _existingFilesThatWouldBeReplaced += 1;
                         }
                         else
                         {
+                            // The read-only flag taken off above comes back with the source's attributes.
+                            CopyAttributes(src, dst);
                             correctMessage = srcPath + ": Identisch\n";
                         }
                     }
@@ -309,13 +311,14 @@ namespace DomainLogic
                         CopyNewFile(src, dst);
                         CopyAttributes(src, dst);
                         correctMessage = srcPath + ": Neu\n";
+                        _newFilesThatWouldBeCopied += 1;
                     }
 
                     _currentState.ProcessedBytes += src.Length;
                 }
 
-                // In a simulation every planned action also counts as valid, which feeds the
-                // "identisch" figure in the summary.
+                // Every planned or done action also counts as valid; the summary takes the new,
+                // replaced and extra files off to give the "identisch" figure.
                 _currentState.ValidFiles += 1;
                 _correctFiles.Add(correctMessage);
             }
@@ -449,7 +452,7 @@ namespace DomainLogic
 
         private void SendScanningStarted2ToFrontend()
         {
-            _currentState = new Progress();
+            _currentState = new Progress { TotalFiles = _currentState.TotalFiles };
             _currentState.Filename = "durchsuche externe Festplatte (Ziel) nach Dateien...";
             _currentState.TotalFilesPresent = true;
             SendCurrentStateToFrontend(false);
@@ -482,15 +485,15 @@ namespace DomainLogic
             {
                 _currentState.Messages = "Simulation der Datensicherung beendet.\n" +
                     FormatLocations() +
-                    $"{_currentState.TotalFiles} Dateien würden kopiert werden.\n" +
-                    $"{_currentState.ValidFiles} sind identisch.\n" +
+                    $"{_newFilesThatWouldBeCopied + _existingFilesThatWouldBeReplaced} Dateien würden kopiert werden.\n" +
+                    $"{_currentState.ValidFiles - _newFilesThatWouldBeCopied - _existingFilesThatWouldBeReplaced - _extraFilesThatWouldBeDeleted} sind identisch.\n" +
                     $"{_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n";
             }
             else
             {
                 _currentState.Messages = "Datensicherung beendet.\n" +
                     FormatLocations() +
-                    $"{_currentState.TotalFiles} Dateien wurden kopiert.\n" +
+                    $"{_newFilesThatWouldBeCopied + _existingFilesThatWouldBeReplaced} Dateien wurden kopiert.\n" +
                     $"{_currentState.ValidFiles} waren OK.\n" +
                     $"{_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n";
             }
@@ -540,7 +543,7 @@ namespace DomainLogic
                     FormatLocations() +
                     "- Datum: " + DateTime.Now.ToString("dd.MM.yyyy") + "\n" +
                     $"- {_currentState.TotalFiles} Dateien insgesamt.\n" +
-                    $"- {_currentState.ValidFiles} sind identisch.\n" +
+                    $"- {_currentState.ValidFiles - _newFilesThatWouldBeCopied - _existingFilesThatWouldBeReplaced - _extraFilesThatWouldBeDeleted} sind identisch.\n" +
                     $"- {_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n" +
                     $"- {_newFilesThatWouldBeCopied} sind neu und würden kopiert werden.\n" +
                     $"- {_existingFilesThatWouldBeReplaced} würden auf dem Zielmedium ersetzt werden.\n" +
@@ -554,7 +557,7 @@ namespace DomainLogic
                 string content = "Datensicherung auf Laufwerk:\n" +
                     FormatLocations() +
                     "- Datum: " + DateTime.Now.ToString("dd.MM.yyyy") + "\n" +
-                    $"- {_currentState.TotalFiles} Dateien wurden kopiert.\n" +
+                    $"- {_newFilesThatWouldBeCopied + _existingFilesThatWouldBeReplaced} Dateien wurden kopiert.\n" +
                     $"- {_currentState.ValidFiles} waren OK.\n" +
                     $"- {_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n";
                 _logger.Log(content);

@@ -41,7 +41,8 @@ namespace LongTermArchive.Tests
         [Fact]
         public void CreateChecksums_WritesOneLinePerFileIntoTheArchivesLtaFolder()
         {
-            string archive = MakeFolder("archive", ("sub/b.txt", "bbb"));
+            // "sub" is walked before "System Volume Information", which stays left out
+            string archive = MakeFolder("archive", ("sub/b.txt", "bbb"), ("System Volume Information/x.txt", "x"));
             for (int i = 0; i < 2000; i++)
             {
                 WriteFile(Path.Combine(archive, $"f{i}.txt"), i.ToString());
@@ -94,21 +95,23 @@ namespace LongTermArchive.Tests
         [Fact]
         public void FindDifferences_ReportsOkChangedAndUnknownFiles()
         {
-            string medium = MakeFolder("medium", ("ok.txt", "ok"), ("sub/changed.txt", "old"));
+            string medium = MakeFolder("medium", ("ok.txt", "ok"), ("sub/changed.txt", "old"), ("gone.txt", "gone"));
             Controller.Settings = new Settings { ArchiveLocation = medium, ExternalMediumLocation = medium };
             Run(Controller.CreateChecksums, Controller.CreateChecksumsProgress);
             WriteFile(Path.Combine(medium, "sub", "changed.txt"), "new");
+            File.Delete(Path.Combine(medium, "gone.txt"));
             WriteFile(Path.Combine(medium, "unknown.txt"), "?");
 
             var end = Run(Controller.FindDifferences, Controller.FindDifferencesProgress);
 
             Assert.False(end.EndedWithErrors, end.Messages);
-            Assert.Equal((1, 1, 1), (end.ValidFiles, end.DefectFiles, end.InconclusiveFiles));
+            Assert.Equal((1, 2, 1), (end.ValidFiles, end.DefectFiles, end.InconclusiveFiles));
             Assert.True(end.TotalBytes > 0);
             Assert.Equal(end.TotalBytes, end.ProcessedBytes);
             string log = File.ReadAllText(end.Filename);
             Assert.Contains(Path.Combine(medium, "sub", "changed.txt") + ": Datei ist auf dem Medium verändert!", log);
             Assert.Contains(Path.Combine(medium, "unknown.txt") + ": keine gespeicherte Information über diese Datei!", log);
+            Assert.Contains(Path.Combine(medium, "gone.txt") + ": Datei fehlt auf dem Medium!", log);
         }
 
         [Fact]
