@@ -329,6 +329,7 @@ namespace LongTermArchive
         /// </summary>
         private void fileTypesDataGrid_SelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e)
         {
+            if (this.fileTypesDataGrid.SelectedItem == null) { return; }
             string extension = (this.fileTypesDataGrid.SelectedItem as ArchiveFileType).Extension;
             FilterLeftGridByExtension(extension);
         }
@@ -399,7 +400,7 @@ namespace LongTermArchive
         /// </summary>
         private void _PopupManager_OnClose(object selectedItem)
         {
-            if (selectedItem is string)
+            if (selectedItem is string && this.filesDataGrid.SelectedItem != null)
             {
                 if (selectedItem as string == "Speicherort öffnen")
                 {
@@ -504,6 +505,7 @@ namespace LongTermArchive
         /// </summary>
         private void filesDataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            if (this.filesDataGrid.SelectedItem == null) { return; }
             bool ctrlPressed      = Keyboard.IsKeyDown(Key.LeftCtrl)      || Keyboard.IsKeyDown(Key.RightCtrl);
 
 

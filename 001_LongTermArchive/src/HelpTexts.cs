@@ -343,8 +343,8 @@ namespace LongTermArchive
             Data.Add(".csproj", new FileTypeInfo(".csproj", "Binärdatei", "diverse", "nein", "behalten"));
             Data.Add(".settings", new FileTypeInfo(".settings", "Binärdatei", "diverse", "nein", "behalten"));
             Data.Add(".def", new FileTypeInfo(".def", "Binärdatei", "diverse", "nein", "behalten"));
-            Data.Add(".class", new FileTypeInfo(".class", "Quelltext", "diverse", "nein", "behalten"));
-            Data.Add(".java", new FileTypeInfo(".java", "Binärdatei", "diverse", "nein", "behalten"));
+            Data.Add(".class", new FileTypeInfo(".class", "Binärdatei", "diverse", "nein", "behalten"));
+            Data.Add(".java", new FileTypeInfo(".java", "Quelltext", "diverse", "nein", "behalten"));
             Data.Add(".stichworte", new FileTypeInfo(".stichworte", "Binärdatei", "diverse", "nein", "behalten"));
             Data.Add(".ace", new FileTypeInfo(".ace", "Binärdatei", "diverse", "nein", "behalten"));
             Data.Add(".c00", new FileTypeInfo(".c00", "Binärdatei", "diverse", "nein", "behalten"));

@@ -48,14 +48,13 @@ namespace LongTermArchive
 
         /// <summary>
         /// Makes a folder named Langzeitarchivierung under the user's Documents folder the current
-        /// directory, and keeps the startup directory in _programDirectory so the bundled manual
+        /// directory, and keeps the program's folder in _programDirectory so the bundled manual
         /// can still be found.
         /// </summary>
         private static void SetOrCreateWorkingDirectory()
         {
-            // This is read before SetCurrentDirectory changes it; reading it afterwards would give
-            // the working folder instead.
-            _programDirectory = Environment.CurrentDirectory;
+            // The program's own folder, whatever folder it was started from.
+            _programDirectory = AppContext.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
             _workingDirectory = "";
             try
             {

@@ -39,7 +39,7 @@ namespace LongTermArchive
 
             Thickness position = new Thickness(0, (clickedItem.Margin.Top + 20), 20, 0);
 
-            ShowPopup(position, tag, clickedItem.Parent as Grid, HorizontalAlignment.Right);
+            ShowPopup(position, tag, clickedItem.Parent as FrameworkElement, HorizontalAlignment.Right);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace LongTermArchive
         /// Only one popup exists at a time, because any earlier one is removed from its parent
         /// first.
         /// </summary>
-        private void ShowPopup(Thickness position, string tag, Grid nextParent, HorizontalAlignment alignment)
+        private void ShowPopup(Thickness position, string tag, FrameworkElement nextParent, HorizontalAlignment alignment)
         {
             // If Popup is already created, remove it before creating a new one
             if (_PopupParent != null)
@@ -127,11 +127,11 @@ namespace LongTermArchive
             // Each entry is given 25 pixels of height, for example four entries make 100 pixels.
             _MyPopup.Height = _MyPopup.Items.Count * 25;
 
-            Grid next = nextParent;
+            FrameworkElement next = nextParent;
 
-            while (next == null) { next = next.Parent as Grid;  }
+            while (!(next is Grid)) { next = next.Parent as FrameworkElement;  }
 
-            _PopupParent = next;
+            _PopupParent = next as Grid;
 
             _PopupParent.Children.Add(_MyPopup);
 
@@ -146,6 +146,7 @@ namespace LongTermArchive
 
                 _MyPopup = null;
                 _PopupParent = null;
+                IsOpen = false;
             };
         }
     }

@@ -162,12 +162,12 @@ namespace LongTermArchive.DialogWindows
         }
 
         /// <summary>
-        /// The Simulation button stays enabled while a copy is running, because only buttonOK is
-        /// disabled here.
+        /// Both start buttons are disabled while a copy is running, so only one run goes at a time.
         /// </summary>
         private void SwitchButtonsOnStart()
         {
             buttonOK.IsEnabled = false;
+            buttonSimulation.IsEnabled = false;
             buttonClose.Content = "Abbruch";
             _closeButtonWillActuallyCloseTheDialog = false;
         }
@@ -176,6 +176,7 @@ namespace LongTermArchive.DialogWindows
         {
             _closeButtonWillActuallyCloseTheDialog = true;
             buttonOK.IsEnabled = true;
+            buttonSimulation.IsEnabled = true;
             buttonClose.Content = "Schließen";
         }
     }
