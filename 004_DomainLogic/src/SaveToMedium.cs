@@ -60,6 +60,14 @@ namespace DomainLogic
         private int _newFilesThatWouldBeCopied;
         private int _existingFilesThatWouldBeReplaced;
         private int _extraFilesThatWouldBeDeleted;
+        /// <summary>
+        /// New and replaced files: planned in a simulation, done in a real run.
+        /// </summary>
+        private int CopiedFiles => _newFilesThatWouldBeCopied + _existingFilesThatWouldBeReplaced;
+        /// <summary>
+        /// Every action counts as valid, so the copies and deletions are taken off.
+        /// </summary>
+        private int IdenticalFiles => _currentState.ValidFiles - CopiedFiles - _extraFilesThatWouldBeDeleted;
 
         /// <summary>
         /// Resets the per-run counters and creates a fresh DirectoryManager, so a cancel flag from
@@ -317,8 +325,7 @@ namespace DomainLogic
                     _currentState.ProcessedBytes += src.Length;
                 }
 
-                // Every planned or done action also counts as valid; the summary takes the new,
-                // replaced and extra files off to give the "identisch" figure.
+                // Every planned or done action also counts as valid; IdenticalFiles takes them off.
                 _currentState.ValidFiles += 1;
                 _correctFiles.Add(correctMessage);
             }
@@ -485,15 +492,15 @@ namespace DomainLogic
             {
                 _currentState.Messages = "Simulation der Datensicherung beendet.\n" +
                     FormatLocations() +
-                    $"{_newFilesThatWouldBeCopied + _existingFilesThatWouldBeReplaced} Dateien würden kopiert werden.\n" +
-                    $"{_currentState.ValidFiles - _newFilesThatWouldBeCopied - _existingFilesThatWouldBeReplaced - _extraFilesThatWouldBeDeleted} sind identisch.\n" +
+                    $"{CopiedFiles} Dateien würden kopiert werden.\n" +
+                    $"{IdenticalFiles} sind identisch.\n" +
                     $"{_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n";
             }
             else
             {
                 _currentState.Messages = "Datensicherung beendet.\n" +
                     FormatLocations() +
-                    $"{_newFilesThatWouldBeCopied + _existingFilesThatWouldBeReplaced} Dateien wurden kopiert.\n" +
+                    $"{CopiedFiles} Dateien wurden kopiert.\n" +
                     $"{_currentState.ValidFiles} waren OK.\n" +
                     $"{_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n";
             }
@@ -543,7 +550,7 @@ namespace DomainLogic
                     FormatLocations() +
                     "- Datum: " + DateTime.Now.ToString("dd.MM.yyyy") + "\n" +
                     $"- {_currentState.TotalFiles} Dateien insgesamt.\n" +
-                    $"- {_currentState.ValidFiles - _newFilesThatWouldBeCopied - _existingFilesThatWouldBeReplaced - _extraFilesThatWouldBeDeleted} sind identisch.\n" +
+                    $"- {IdenticalFiles} sind identisch.\n" +
                     $"- {_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n" +
                     $"- {_newFilesThatWouldBeCopied} sind neu und würden kopiert werden.\n" +
                     $"- {_existingFilesThatWouldBeReplaced} würden auf dem Zielmedium ersetzt werden.\n" +
@@ -557,7 +564,7 @@ namespace DomainLogic
                 string content = "Datensicherung auf Laufwerk:\n" +
                     FormatLocations() +
                     "- Datum: " + DateTime.Now.ToString("dd.MM.yyyy") + "\n" +
-                    $"- {_newFilesThatWouldBeCopied + _existingFilesThatWouldBeReplaced} Dateien wurden kopiert.\n" +
+                    $"- {CopiedFiles} Dateien wurden kopiert.\n" +
                     $"- {_currentState.ValidFiles} waren OK.\n" +
                     $"- {_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n";
                 _logger.Log(content);
