@@ -42,7 +42,7 @@ namespace DomainLogic
                 AnalyzeCompleteArchive();
                 // Runs only when the walk returned normally. A cancelled walk discards the queued
                 // progress so the front end gets no partial tally.
-                RemoveDataIfCancellationWasCancelledByUser();
+                RemoveDataIfAnalysisWasCancelledByUser();
             }
             catch (Exception e)
             {
@@ -90,7 +90,7 @@ namespace DomainLogic
 
         }
 
-        private void RemoveDataIfCancellationWasCancelledByUser()
+        private void RemoveDataIfAnalysisWasCancelledByUser()
         {
             if (_directoryManager.WeShouldCancelTheCheck)
             {
@@ -130,13 +130,13 @@ namespace DomainLogic
         }
         private void AddNewElementFor(Progress entry)
         {
-            var ChecksumsFileType = new ArchiveFileType();
-            ChecksumsFileType.Extension = entry.Extension;
-            ChecksumsFileType.Count = 1;
+            var fileType = new ArchiveFileType();
+            fileType.Extension = entry.Extension;
+            fileType.Count = 1;
             // Count starts at 1 here. Every later file of this type goes through
             // IncrementCountFor.
-            ChecksumsFileType.TotalFilesize += entry.FileSize;
-            _typeDictionary.Add(ChecksumsFileType.Extension, ChecksumsFileType);
+            fileType.TotalFilesize += entry.FileSize;
+            _typeDictionary.Add(fileType.Extension, fileType);
         }
 
 
@@ -148,7 +148,7 @@ namespace DomainLogic
         private void SendSuccessfulEndToFrontend()
         {
             // sort by count descending
-            var list = _typeDictionary.Values.OrderByDescending(f => f.Count).ToList<ArchiveFileType>();
+            var list = _typeDictionary.Values.OrderByDescending(f => f.Count).ToList();
             _producer.SendCurrentStateToFrontend(new Progress(list));
         }
     }

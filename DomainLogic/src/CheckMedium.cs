@@ -56,8 +56,8 @@ namespace DomainLogic
 
         private void CheckCompleteMedium()
         {
-            string front = _settings.ExternalMediumLocation;
-            if (!Directory.Exists(front))
+            string mediumLocation = _settings.ExternalMediumLocation;
+            if (!Directory.Exists(mediumLocation))
             {
                 throw new Exception("Medien-Speicherort existiert nicht!");
             }
@@ -69,9 +69,9 @@ namespace DomainLogic
             _correctFiles = new List<string>();
             _defectFiles = new List<string>();
             SendScanningStartedToFrontend();
-            (_currentState.TotalFiles, _currentState.TotalBytes) = _directoryManager.CountFilesAndSizes(front);
+            (_currentState.TotalFiles, _currentState.TotalBytes) = _directoryManager.CountFilesAndSizes(mediumLocation);
             SendScanningEndedToFrontend();
-            _directoryManager.ProcessAllDirectories(front, ProcessOneFile);
+            _directoryManager.ProcessAllDirectories(mediumLocation, ProcessOneFile);
             
             // On cancel the log is never written and no success message is sent.
             if (_directoryManager.WeShouldCancelTheCheck)
@@ -157,8 +157,8 @@ namespace DomainLogic
             {
                 // 10 MB
 
-                int bytesToBeProcessed = 10 * 1024 * 1024;
-                byte[] buffer = new byte[bytesToBeProcessed];
+                int bufferSize = 10 * 1024 * 1024;
+                byte[] buffer = new byte[bufferSize];
 
                 lock (fsLock)
                 {
@@ -166,12 +166,12 @@ namespace DomainLogic
                     // FileInfo. If the file shrinks, Read returns 0 and the file counts as a read
                     // error.
                     fs.Seek(0L, SeekOrigin.Begin);
-                    long r = 0L;
+                    long totalRead = 0L;
                     do
                     {
-                        int read = fs.Read(buffer, 0, bytesToBeProcessed);
+                        int read = fs.Read(buffer, 0, bufferSize);
                         if (read == 0) throw new EndOfStreamException();
-                        r += read;
+                        totalRead += read;
 
                         // Occasional progess report: at least 1 sec has passed
                         if (watch.ElapsedMilliseconds > 1000)
@@ -180,11 +180,9 @@ namespace DomainLogic
                             // Files of 10 MB or less finish in one read, so only larger files get
                             // a percentage. For example, 30 MB read out of a 120 MB file shows
                             // "(25.0 %)".
-                            if (file.Length > bytesToBeProcessed)
+                            if (file.Length > bufferSize)
                             {
-                                decimal processedBlocks = r;
-                                decimal totalBlocks = file.Length;
-                                decimal percentFilled = processedBlocks / totalBlocks * 100;
+                                decimal percentFilled = (decimal)totalRead / file.Length * 100;
                                 _currentState.Filename = $"{file.FullName} ({percentFilled:N1} %)";
                                 SendCurrentStateToFrontend();
                             }
@@ -196,7 +194,7 @@ namespace DomainLogic
                             break;
                         }
 
-                    } while (r < file.Length);
+                    } while (totalRead < file.Length);
                 }
             }
         }

@@ -132,7 +132,7 @@ namespace DomainLogic
 
         private void GenerateExcludeList(string path)
         {
-            var backupFolder = GetFolderWithSeperator(path);
+            var backupFolder = GetFolderWithSeparator(path);
 
             _excludedFoldersInternal.Clear();
             _excludedFoldersInternal.Add(backupFolder + "$RECYCLE.BIN");
@@ -228,7 +228,7 @@ namespace DomainLogic
             return (counter, numberOfBytes);
         }
 
-        private string GetFolderWithSeperator(string baseFolder)
+        private string GetFolderWithSeparator(string baseFolder)
         {
             if (baseFolder.EndsWith(Path.DirectorySeparatorChar)) return baseFolder;
             return baseFolder + Path.DirectorySeparatorChar;

@@ -35,7 +35,7 @@ namespace DomainLogic
         public ConcurrentQueue<Progress> FindDifferencesProgress => _findDifferences.Progress;
         public ConcurrentQueue<Progress> CopyMediumProgress => _copyMedium.Progress;
 
-        #region contruction / destruction
+        #region construction / destruction
 
         public LongTermArchivingController()
         {
@@ -94,7 +94,7 @@ namespace DomainLogic
 
         #endregion
 
-        #region media check check
+        #region media check
 
         public void CheckMedium()
         {

@@ -57,13 +57,13 @@ namespace DomainLogic
         private List<LocationPair> _processedLocationPairs;
         private bool _simulation;
         private Stopwatch _stopwatch;
-        private int _newFilesThatWouldBeCopied;
-        private int _existingFilesThatWouldBeReplaced;
+        private int _newFilesCopied;
+        private int _existingFilesReplaced;
         private int _extraFilesThatWouldBeDeleted;
         /// <summary>
         /// New and replaced files: planned in a simulation, done in a real run.
         /// </summary>
-        private int CopiedFiles => _newFilesThatWouldBeCopied + _existingFilesThatWouldBeReplaced;
+        private int CopiedFiles => _newFilesCopied + _existingFilesReplaced;
         /// <summary>
         /// Every action counts as valid, so the copies and deletions are taken off.
         /// </summary>
@@ -79,8 +79,8 @@ namespace DomainLogic
             _processedLocationPairs = locationPairs;
             _simulation = simulation;
             _directoryManager = new DirectoryManager();
-            _newFilesThatWouldBeCopied = 0;
-            _existingFilesThatWouldBeReplaced = 0;
+            _newFilesCopied = 0;
+            _existingFilesReplaced = 0;
             _extraFilesThatWouldBeDeleted = 0;
 
             try
@@ -111,14 +111,14 @@ namespace DomainLogic
 
             // The timestamped name gives each run its own log file. The format has no colons, so
             // it is valid as a Windows file name.
-            _logger = new Logger(DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + "_Datensicherung.txt"); ;
+            _logger = new Logger(DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + "_Datensicherung.txt");
             _correctFiles = new List<string>();
             _defectFiles = new List<string>();
 
-            SendScanningStarted1ToFrontend();
+            SendScanningSourceStartedToFrontend();
 
             // The first pass only counts source files so the frontend has a total during scanning.
-            // SendScanningStarted2ToFrontend hands this count on with TotalFilesPresent.
+            // SendScanningDestinationStartedToFrontend hands this count on with TotalFilesPresent.
             _currentState.TotalFiles = 0;
             foreach (var locationPair in locationPairs)
             {
@@ -127,11 +127,11 @@ namespace DomainLogic
                 if (_directoryManager.WeShouldCancelTheCheck) { return _producer.SendScanAbortedToFrontend(); }
             }
 
-            SendScanningStarted2ToFrontend();
+            SendScanningDestinationStartedToFrontend();
 
             InitMaxPathLengthForProtocol();
             // Totals are rebuilt in the second pass by SumUp, so they are reset here after the new
-            // Progress from SendScanningStarted2ToFrontend.
+            // Progress from SendScanningDestinationStartedToFrontend.
             InitSums();
 
             foreach (var locationPair in locationPairs)
@@ -280,7 +280,7 @@ namespace DomainLogic
                         if (ReplaceFile(src, dst))
                         {
                             correctMessage = srcPath + ": Vorhandene Datei, würde ersetzt werden\n";
-                            _existingFilesThatWouldBeReplaced += 1;
+                            _existingFilesReplaced += 1;
                         }
                         else
                         {
@@ -294,7 +294,7 @@ namespace DomainLogic
                         {
                             CopyAttributes(src, dst);
                             correctMessage = srcPath + ": Ersetzt\n";
-                            _existingFilesThatWouldBeReplaced += 1;
+                            _existingFilesReplaced += 1;
                         }
                         else
                         {
@@ -312,14 +312,14 @@ namespace DomainLogic
                     if (_simulation)
                     {
                         correctMessage = srcPath + ": Neue Datei, würde kopiert werden\n";
-                        _newFilesThatWouldBeCopied += 1;
+                        _newFilesCopied += 1;
                     }
                     else
                     {
                         CopyNewFile(src, dst);
                         CopyAttributes(src, dst);
                         correctMessage = srcPath + ": Neu\n";
-                        _newFilesThatWouldBeCopied += 1;
+                        _newFilesCopied += 1;
                     }
 
                     _currentState.ProcessedBytes += src.Length;
@@ -371,11 +371,11 @@ namespace DomainLogic
             return (file.Attributes & FileAttributes.ReadOnly) != 0;
         }
 
-        private void RemoveReadOnlyAttribute(FileInfo src)
+        private void RemoveReadOnlyAttribute(FileInfo file)
         {
-            FileAttributes attributes = File.GetAttributes(src.FullName);
+            FileAttributes attributes = File.GetAttributes(file.FullName);
             FileAttributes attributesWithoutReadOnly = RemoveAttribute(attributes, FileAttributes.ReadOnly);
-            File.SetAttributes(src.FullName, attributesWithoutReadOnly);
+            File.SetAttributes(file.FullName, attributesWithoutReadOnly);
         }
 
         private FileAttributes RemoveAttribute(FileAttributes attributes, FileAttributes attributesToRemove)
@@ -444,7 +444,7 @@ namespace DomainLogic
             }
         }
 
-        private void SendScanningStarted1ToFrontend()
+        private void SendScanningSourceStartedToFrontend()
         {
             // Starting the stopwatch here lets the 100 ms throttle in SendCurrentStateToFrontend
             // work from the first update.
@@ -457,7 +457,7 @@ namespace DomainLogic
             _currentState.Filename = "";
         }
 
-        private void SendScanningStarted2ToFrontend()
+        private void SendScanningDestinationStartedToFrontend()
         {
             _currentState = new Progress { TotalFiles = _currentState.TotalFiles };
             _currentState.Filename = "durchsuche externe Festplatte (Ziel) nach Dateien...";
@@ -535,7 +535,7 @@ namespace DomainLogic
         {
             if (onlyTenPerSecond)
             {
-                if ((_stopwatch.ElapsedMilliseconds < 100) && onlyTenPerSecond) return;
+                if (_stopwatch.ElapsedMilliseconds < 100) return;
                 _stopwatch.Restart();
             }
 
@@ -552,8 +552,8 @@ namespace DomainLogic
                     $"- {_currentState.TotalFiles} Dateien insgesamt.\n" +
                     $"- {IdenticalFiles} sind identisch.\n" +
                     $"- {_currentState.DefectFiles} waren nur fehlerhaft lesbar.\n" +
-                    $"- {_newFilesThatWouldBeCopied} sind neu und würden kopiert werden.\n" +
-                    $"- {_existingFilesThatWouldBeReplaced} würden auf dem Zielmedium ersetzt werden.\n" +
+                    $"- {_newFilesCopied} sind neu und würden kopiert werden.\n" +
+                    $"- {_existingFilesReplaced} würden auf dem Zielmedium ersetzt werden.\n" +
                     $"- {_extraFilesThatWouldBeDeleted} würden auf dem Zielmedium gelöscht werden\n";
                 _logger.Log(content);
                 _logger.LogList(_defectFiles, "\n\n\nFehlerhafte Dateien:");
