@@ -22,8 +22,8 @@ namespace LongTermArchive
         public Int32 Width { get; set; } = 150;
         public bool  IsOpen { get; set; } = false;
 
-        private ListBox  _MyPopup;
-        private Grid     _PopupParent;
+        private ListBox  _popup;
+        private Grid     _popupParent;
         private DateTime _lastShow;
 
 
@@ -62,13 +62,13 @@ namespace LongTermArchive
             {
                 if ((DateTime.Now - _lastShow).TotalMilliseconds < 200) { return; }     // dirty hack
 
-                if (_PopupParent != null)
+                if (_popupParent != null)
                 {
-                    _PopupParent.Children.Remove(_MyPopup);
+                    _popupParent.Children.Remove(_popup);
                 }
 
-                _MyPopup      = null;
-                _PopupParent  = null;
+                _popup        = null;
+                _popupParent  = null;
                 IsOpen        = false;
             }
         }
@@ -78,11 +78,11 @@ namespace LongTermArchive
         /// </summary>
         public T GetClickedItem<T>(MouseButtonEventArgs e)
         {
-            IInputElement isControlClicked = e.MouseDevice.DirectlyOver;
+            IInputElement elementUnderMouse = e.MouseDevice.DirectlyOver;
 
-            if (isControlClicked != null)
+            if (elementUnderMouse != null)
             {
-                if (isControlClicked is TextBlock clickedControl)
+                if (elementUnderMouse is TextBlock clickedControl)
                 {
                     object clickedItem = clickedControl.DataContext;
 
@@ -104,48 +104,48 @@ namespace LongTermArchive
         private void ShowPopup(Thickness position, string tag, FrameworkElement nextParent, HorizontalAlignment alignment)
         {
             // If Popup is already created, remove it before creating a new one
-            if (_PopupParent != null)
+            if (_popupParent != null)
             {
-                _PopupParent.Children.Remove(_MyPopup);
+                _popupParent.Children.Remove(_popup);
             }
 
-            _MyPopup                    = new ListBox();
-            _MyPopup.HorizontalAlignment = alignment;
-            _MyPopup.VerticalAlignment  = VerticalAlignment.Top;
-            _MyPopup.Margin             = position;
-            _MyPopup.Width              = Width;
-            _MyPopup.Background         = Brushes.GhostWhite;
-            _MyPopup.BorderBrush        = Brushes.Black;
-            _MyPopup.BorderThickness    = new Thickness(2, 2, 2, 2);
+            _popup                    = new ListBox();
+            _popup.HorizontalAlignment = alignment;
+            _popup.VerticalAlignment  = VerticalAlignment.Top;
+            _popup.Margin             = position;
+            _popup.Width              = Width;
+            _popup.Background         = Brushes.GhostWhite;
+            _popup.BorderBrush        = Brushes.Black;
+            _popup.BorderThickness    = new Thickness(2, 2, 2, 2);
 
             // OnOpen must have a subscriber, otherwise this call throws.
             foreach(object itemString in OnOpen(tag))
             {
-                _MyPopup.Items.Add(itemString);
+                _popup.Items.Add(itemString);
             }
 
             // Each entry is given 25 pixels of height, for example four entries make 100 pixels.
-            _MyPopup.Height = _MyPopup.Items.Count * 25;
+            _popup.Height = _popup.Items.Count * 25;
 
             FrameworkElement next = nextParent;
 
             while (!(next is Grid)) { next = next.Parent as FrameworkElement;  }
 
-            _PopupParent = next as Grid;
+            _popupParent = next as Grid;
 
-            _PopupParent.Children.Add(_MyPopup);
+            _popupParent.Children.Add(_popup);
 
             IsOpen = true;
 
             // Permet de gerer l'evenement
-            _MyPopup.SelectionChanged += (sender2, e2) =>
+            _popup.SelectionChanged += (sender2, e2) =>
             {
-                OnClose(_MyPopup.SelectedItem);
+                OnClose(_popup.SelectedItem);
 
-                _PopupParent.Children.Remove(_MyPopup);
+                _popupParent.Children.Remove(_popup);
 
-                _MyPopup = null;
-                _PopupParent = null;
+                _popup = null;
+                _popupParent = null;
                 IsOpen = false;
             };
         }
