@@ -318,7 +318,7 @@ namespace LongTermArchive
 
             MessageBoxWindow dialog = new MessageBoxWindow(this, checkbox: true);
             
-            dialog.ContentBox.Text =  _texts.Data["ANALYSISDONE"].Recommendation;
+            dialog.ContentBox.Text =  _texts.Data[HelpTexts.ID.ANALYSISDONE].Recommendation;
             dialog.ShowDialog();
 
             Controller.Settings.NoInfoAtTheEndOfAnalysis = dialog.checkboxDontShowAgain.IsChecked == true;
@@ -340,9 +340,9 @@ namespace LongTermArchive
         /// </summary>
         private void FilterLeftGridByExtension(string extension)
         {
-            List<Progress> filteredText = _filesItemsSource.Where(p => p.Extension == extension).ToList();
+            List<Progress> filteredFiles = _filesItemsSource.Where(p => p.Extension == extension).ToList();
 
-            this.filesDataGrid.ItemsSource = filteredText;
+            this.filesDataGrid.ItemsSource = filteredFiles;
         }
 
 
@@ -359,17 +359,17 @@ namespace LongTermArchive
         /// The popup is placed at the mouse position inside the grid's parent Grid, which is where
         /// it is added as a child.
         /// </summary>
-        internal void MouseRightButtonUp(object sender, MouseButtonEventArgs e)
+        internal void filesDataGrid_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
             _popupManager.GetClickedItem<Progress>(e);
 
-            Grid next = (sender as DataGrid).Parent as Grid;
-            Point position     = e.MouseDevice.GetPosition(next);
+            Grid grid = (sender as DataGrid).Parent as Grid;
+            Point position     = e.MouseDevice.GetPosition(grid);
 
-            _popupManager.ShowDataGridPopup(next, new Thickness(position.X, position.Y, 0, 0), "ArchiveFilePopup");
+            _popupManager.ShowDataGridPopup(grid, new Thickness(position.X, position.Y, 0, 0), "ArchiveFilePopup");
         }
 
-        internal void MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        internal void filesDataGrid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             _popupManager.ClosePopup();
         }
@@ -520,8 +520,6 @@ namespace LongTermArchive
 
         private void filesDataGrid_BeginningEdit(object sender, DataGridBeginningEditEventArgs e)
         {
-            Progress entry = e.Row.Item as Progress;
-
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace LongTermArchive
 
         private ILongTermArchivingController _controller;
         private HelpTexts _texts;
-        private Updater _Updater;
+        private Updater _updater;
         private static string _programDirectory;
         private static string _workingDirectory;
         private static DialogWindows.MediaManager _mediaManager;
@@ -116,7 +116,7 @@ namespace LongTermArchive
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            _Updater?.Stop();
+            _updater?.Stop();
             _controller.Unload();
             Stop_LayoutManager();
 
@@ -139,7 +139,7 @@ namespace LongTermArchive
 
 
 
-        private void Button_Info_Click(object sender, RoutedEventArgs e)
+        private void Button_Manual_Click(object sender, RoutedEventArgs e)
         {
             Open_PDF_file();
         }
@@ -301,7 +301,7 @@ namespace LongTermArchive
             {
                 var window = new MessageBoxWindow(this, true);
                 window.checkboxDontShowAgain.IsChecked = true;
-                window.ContentBox.Text = _texts.Data["INTRODUCTION"].Recommendation;
+                window.ContentBox.Text = _texts.Data[HelpTexts.ID.INTRODUCTION].Recommendation;
                 window.ShowDialog();
                 _controller.Settings.IntroductionWasShown = window.checkboxDontShowAgain.IsChecked == true;
             }
@@ -352,21 +352,21 @@ namespace LongTermArchive
             {
                 return;
             }
-            _Updater = new Updater();
+            _updater = new Updater();
             // DownloadLinkStart is written as a regular expression with escaped slashes and dots,
             // so it has to stay in that escaped form.
-            _Updater.PollingIntervalInSeconds = 0;
-            _Updater.Logfile = "updater.log";
-            _Updater.CurrentVersion = VERSION;
-            _Updater.RepositoryURL = @"https://www.archive-updates.example/wp-content/uploads/2020/11/version.html";
-            _Updater.DownloadLinkStart = @"https:\/\/www\.archive-updates\.example\/wp-content\/uploads";
-            _Updater.DownloadLinkEnd = @"zip";
-            _Updater.DestinationDirectory = @"C:\Program Files (x86)\Example Software\Langzeitarchivierung";
+            _updater.PollingIntervalInSeconds = 0;
+            _updater.Logfile = "updater.log";
+            _updater.CurrentVersion = VERSION;
+            _updater.RepositoryURL = @"https://www.archive-updates.example/wp-content/uploads/2020/11/version.html";
+            _updater.DownloadLinkStart = @"https:\/\/www\.archive-updates\.example\/wp-content\/uploads";
+            _updater.DownloadLinkEnd = @"zip";
+            _updater.DestinationDirectory = @"C:\Program Files (x86)\Example Software\Langzeitarchivierung";
             // This callback can fire off the UI thread. The updater is stopped so it reports only
             // once, and the dialog is marshalled onto the dispatcher.
-            _Updater.OnUpdateAvailable = new Updater.OnEndProgram_Handler(() =>
+            _updater.OnUpdateAvailable = new Updater.OnEndProgram_Handler(() =>
             {
-                _Updater.Stop();
+                _updater.Stop();
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     Show_Update_notification();
@@ -374,7 +374,7 @@ namespace LongTermArchive
             });
             if (_controller.Settings.DisableUpdate == false)
             {
-                _Updater.Start();
+                _updater.Start();
             }
         }
 
@@ -396,18 +396,18 @@ namespace LongTermArchive
         /// </summary>
         private void AskUserIfSheWantsToInstallTheUpdate()
         {
-            var message = string.Format(_texts.Data["UPDATEAVAILABLE"].Recommendation, VERSION, _Updater.NewVersion);
+            var message = string.Format(_texts.Data[HelpTexts.ID.UPDATEAVAILABLE].Recommendation, VERSION, _updater.NewVersion);
             var window = new MessageBoxWindow(this) { checkboxDontShowAgain = { IsChecked = true }, ContentBox = { Text = message }, PanelOk = { Visibility = Visibility.Hidden }, PanelYesNo = { Visibility = Visibility.Visible } };
             window.ShowDialog();
             if (window.MessageBoxResult == MessageBoxResult.Yes)
             {
-                _Updater.StartUpdate();
-                _Updater.Stop();
+                _updater.StartUpdate();
+                _updater.Stop();
                 Close();
             }
             else
             {
-                _Updater.Stop();
+                _updater.Stop();
             }
         }
         #endregion

@@ -159,7 +159,7 @@ namespace LongTermArchive.DialogWindows
                 }
             }
 
-            SwitchButtonOnStart();
+            SwitchButtonsOnStart();
             Controller.SaveToMedium(simulation);
             _progressBarManager.Start(Controller.SaveToMediumProgress);
         }
@@ -243,7 +243,7 @@ namespace LongTermArchive.DialogWindows
 
         }
 
-        void SwitchButtonOnStart()
+        void SwitchButtonsOnStart()
         {
             buttonOK.IsEnabled = false;
             buttonSimulation.IsEnabled = false;

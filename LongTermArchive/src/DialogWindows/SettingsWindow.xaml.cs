@@ -152,8 +152,8 @@ namespace LongTermArchive.DialogWindows
         {
             MessageBoxWindow dialog = new MessageBoxWindow(this)
             {
-                Title = _texts.Data["QUESTION"].Recommendation,
-                ContentBox = { Text = _texts.Data["MULTIPLEARCHIVEFOLDERS"].Recommendation }
+                Title = _texts.Data[HelpTexts.ID.QUESTION].Recommendation,
+                ContentBox = { Text = _texts.Data[HelpTexts.ID.MULTIPLEARCHIVEFOLDERS].Recommendation }
             };
             dialog.PanelOk.Visibility = Visibility.Hidden;
             dialog.PanelYesNo.Visibility = Visibility.Visible;
