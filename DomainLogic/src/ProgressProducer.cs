@@ -23,12 +23,12 @@ namespace DomainLogic
 
         public void SendEndingWithErrorsToFrontend(System.Exception ex)
         {
-            var _currentState = new Progress();
-            _currentState.End = true;
-            _currentState.EndedWithErrors = true;
-            _currentState.Filename = "";
-            _currentState.Messages = ex.ToString();
-            SendCurrentStateToFrontend(_currentState);
+            var progress = new Progress();
+            progress.End = true;
+            progress.EndedWithErrors = true;
+            progress.Filename = "";
+            progress.Messages = ex.ToString();
+            SendCurrentStateToFrontend(progress);
         }
 
         /// <summary>
@@ -36,18 +36,18 @@ namespace DomainLogic
         /// </summary>
         public bool SendScanAbortedToFrontend()
         {
-            var _currentState = new Progress();
-            _currentState.End = true;
-            _currentState.EndedWithErrors = false;
-            _currentState.Filename = "";
-            _currentState.Messages = "Erstellung abgebrochen";
-            SendCurrentStateToFrontend(_currentState);
+            var progress = new Progress();
+            progress.End = true;
+            progress.EndedWithErrors = false;
+            progress.Filename = "";
+            progress.Messages = "Erstellung abgebrochen";
+            SendCurrentStateToFrontend(progress);
             return true;
         }
 
-        public void SendCurrentStateToFrontend(Progress _currentState)
+        public void SendCurrentStateToFrontend(Progress progress)
         {
-            _progress.Enqueue(_currentState);
+            _progress.Enqueue(progress);
         }
 
         internal void Clear()
